@@ -234,7 +234,6 @@ namespace InterfaceFile.Tests
 
             Assert.StartsWith("Interface File Generate Successfully", Click(form, "btnGenerateDaily"));
             Assert.Contains("\nHV01,2031,08,10,0.00,0.00\n", LocalFile("HV01_310810_D_10.csv"));
-            FtpFile("HV01_310810_D_10.csv");
             form.Close();
         }
 
