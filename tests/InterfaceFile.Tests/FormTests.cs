@@ -117,6 +117,17 @@ namespace InterfaceFile.Tests
             }
         }
 
+        // Generates the file, checks that the same file reached the FTP server and the link was
+        // dropped, and returns its text.
+        static string Generate(Form form, string name)
+        {
+            Assert.StartsWith("Interface File Generate Successfully", Click(form, "btnGenerateDaily"));
+            var text = LocalFile(name);
+            Assert.Equal(text, FtpFile(name));
+            Assert.Equal("Disconnected", Status(form));
+            return text;
+        }
+
         [Fact]
         public void StartOpensInDailyMode()
         {
@@ -159,12 +170,8 @@ namespace InterfaceFile.Tests
                 new object[] { day.AddDays(1), 999m, 9m });
             var form = ConnectedForm(false, day, day);
 
-            Assert.StartsWith("Interface File Generate Successfully", Click(form, "btnGenerateDaily"));
-
-            var expected = "EID,TxnYear,TxnMonth,TxnDate,TxnAmount,TxnVoid\nHV01,2031,03,05,300.75,3.75\nEND\n";
-            Assert.Equal(expected, LocalFile("HV01_310305_D_05.csv"));
-            Assert.Equal(expected, FtpFile("HV01_310305_D_05.csv"));
-            Assert.Equal("Disconnected", Status(form));
+            Assert.Equal("EID,TxnYear,TxnMonth,TxnDate,TxnAmount,TxnVoid\nHV01,2031,03,05,300.75,3.75\nEND\n",
+                Generate(form, "HV01_310305_D_05.csv"));
             form.Close();
         }
 
@@ -180,12 +187,8 @@ namespace InterfaceFile.Tests
                 new object[] { last.AddDays(1), 999m, 9m });
             var form = ConnectedForm(true, first, last);
 
-            Assert.StartsWith("Interface File Generate Successfully", Click(form, "btnGenerateDaily"));
-
-            var expected = "EID,TxnYear,TxnMonth,TxnAmount,TxnVoid\nHV01,2031,04,1234.56,10.44\nEND\n";
-            Assert.Equal(expected, LocalFile("HV01_310430_M_04.csv"));
-            Assert.Equal(expected, FtpFile("HV01_310430_M_04.csv"));
-            Assert.Equal("Disconnected", Status(form));
+            Assert.Equal("EID,TxnYear,TxnMonth,TxnAmount,TxnVoid\nHV01,2031,04,1234.56,10.44\nEND\n",
+                Generate(form, "HV01_310430_M_04.csv"));
             form.Close();
         }
 
@@ -232,8 +235,7 @@ namespace InterfaceFile.Tests
             CloseRecords(day, day, new object[] { day.AddHours(12), null, null });
             var form = ConnectedForm(false, day, day);
 
-            Assert.StartsWith("Interface File Generate Successfully", Click(form, "btnGenerateDaily"));
-            Assert.Contains("\nHV01,2031,08,10,0.00,0.00\n", LocalFile("HV01_310810_D_10.csv"));
+            Assert.Contains("\nHV01,2031,08,10,0.00,0.00\n", Generate(form, "HV01_310810_D_10.csv"));
             form.Close();
         }
 
