@@ -54,9 +54,9 @@ namespace InterfaceFile
 
             strDatabase = System.Configuration.ConfigurationSettings.AppSettings["Database"];
             strDataSource = System.Configuration.ConfigurationSettings.AppSettings["DataSource"];
-            // Only the database path and server come from config; port, dialect and charset are
-            // fixed in the string.
-            strSQL = @"User=SYSDBA;Password=masterkey;Database=" + strDatabase + @";" + "DataSource=" + strDataSource + @";" + "Port=3050;Dialect=3;Charset=ISO8859_1;";
+            // The database user, password, path and server come from config; port, dialect and
+            // charset are fixed in the string.
+            strSQL = @"User=" + System.Configuration.ConfigurationSettings.AppSettings["DatabaseUserName"] + @";Password=" + System.Configuration.ConfigurationSettings.AppSettings["DatabasePassword"] + @";Database=" + strDatabase + @";" + "DataSource=" + strDataSource + @";" + "Port=3050;Dialect=3;Charset=ISO8859_1;";
 
             // The connection is only created here; each generate run opens it and closes it again.
             con = new FirebirdSql.Data.FirebirdClient.FbConnection(strSQL);
@@ -336,7 +336,8 @@ namespace InterfaceFile
 
                 networkpath = "";
                 // Each prefix of the folder path is created in turn; for example, "D:\Out\Mall"
-                // checks "D:\", then "D:\Out\", then "D:\Out\Mall\".
+                // checks "D:\", then "D:\Out\", then "D:\Out\Mall\". A share path such as
+                // "\\Server\Share\Out" starts at "\\Server\Share\", as its shorter prefixes are not folders.
                 string[] networkfolders = strDestinationFolder.Split('\\');
 
                 foreach (string networkfolder in networkfolders)
@@ -350,7 +351,7 @@ namespace InterfaceFile
                         networkpath = networkpath + networkfolder + "\\";
                     }
 
-                    if (!System.IO.Directory.Exists(networkpath))
+                    if (!(strDestinationFolder.StartsWith(@"\\") && networkpath.Count(c => c == '\\') < 4) && !System.IO.Directory.Exists(networkpath))
                     {
                         System.IO.Directory.CreateDirectory(networkpath);
                     }
@@ -421,24 +422,25 @@ namespace InterfaceFile
                         {
                             dNetSales = 0;
                             // "0.00" gives two decimals and no thousands separator, so 1234.5
-                            // becomes "1234.50". The decimal mark follows the current culture.
-                            strNetSales = string.Format("{0:0.00}", dNetSales);
+                            // becomes "1234.50". The decimal mark is always a point, whatever the
+                            // culture, so that it never adds a column to the row.
+                            strNetSales = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00}", dNetSales);
                         }
                         else
                         {
                             dNetSales = iReaderSUM.GetDouble(0);
-                            strNetSales = string.Format("{0:0.00}", dNetSales);
+                            strNetSales = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00}", dNetSales);
                         }
 
                         if (iReaderSUM.GetValue(1) == DBNull.Value)
                         {
                             dVoid = 0;
-                            strVoid = string.Format("{0:0.00}", dVoid);
+                            strVoid = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00}", dVoid);
                         }
                         else
                         {
                             dVoid = iReaderSUM.GetDouble(1);
-                            strVoid = string.Format("{0:0.00}", dVoid);
+                            strVoid = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00}", dVoid);
                         }
                         if (RadMonthly.Checked)
                         {

@@ -18,6 +18,15 @@ namespace InterfaceFile.Tests
             return ConfigurationManager.AppSettings[key];
         }
 
+        // Sets a key of the settings that the program reads, in the configuration that Mono's
+        // config system keeps.
+        static void SetSetting(string key, string value)
+        {
+            var system = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var config = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system);
+            config.AppSettings.Settings[key].Value = value;
+        }
+
         static frmInterfaceFile ShowForm()
         {
             var form = new frmInterfaceFile();
@@ -74,8 +83,8 @@ namespace InterfaceFile.Tests
         // Replaces the close records from the start of the first day to the end of the last day.
         static void CloseRecords(DateTime first, DateTime last, params object[][] rows)
         {
-            using (var con = new FbConnection("User=SYSDBA;Password=masterkey;Database=" + Setting("Database") +
-                ";DataSource=" + Setting("DataSource") + ";Port=3050;"))
+            using (var con = new FbConnection("User=" + Setting("DatabaseUserName") + ";Password=" + Setting("DatabasePassword") +
+                ";Database=" + Setting("Database") + ";DataSource=" + Setting("DataSource") + ";Port=3050;"))
             {
                 con.Open();
                 var delete = new FbCommand("delete from POS_CLOSEINFO where CI_CLOSEDATE >= @first and CI_CLOSEDATE < @next", con);
@@ -190,6 +199,38 @@ namespace InterfaceFile.Tests
             Assert.Equal("EID,TxnYear,TxnMonth,TxnAmount,TxnVoid\nHV01,2031,04,1234.56,10.44\nEND\n",
                 Generate(form, "HV01_310430_M_04.csv"));
             form.Close();
+        }
+
+        [Fact]
+        public void GenerateDailyWritesIntoAShareFolder()
+        {
+            var day = new DateTime(2031, 9, 10);
+            CloseRecords(day, day, new object[] { day.AddHours(12), 5m, 1m });
+            var form = ConnectedForm(false, day, day);
+            // The destination folder as the share path "\\var\tmp\InterfaceFile", which Mono maps back to it.
+            typeof(frmInterfaceFile).GetField("strDestinationFolder", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(form, @"\\" + Setting("DestinationFolder").Trim('/').Replace('/', '\\'));
+
+            Assert.Contains("\nHV01,2031,09,10,5.00,1.00\n", Generate(form, "HV01_310910_D_10.csv"));
+            form.Close();
+        }
+
+        [Fact]
+        public void GenerateUsesTheDatabaseLoginOfTheSettings()
+        {
+            var password = Setting("DatabasePassword");
+            SetSetting("DatabasePassword", "wrong");
+            try
+            {
+                var day = new DateTime(2031, 9, 11);
+                var form = ConnectedForm(false, day, day);
+                Assert.Contains("password", Click(form, "btnGenerateDaily"));
+                form.Close();
+            }
+            finally
+            {
+                SetSetting("DatabasePassword", password);
+            }
         }
 
         [Fact]
