@@ -337,7 +337,8 @@ namespace InterfaceFile
                 networkpath = "";
                 // Each prefix of the folder path is created in turn; for example, "D:\Out\Mall"
                 // checks "D:\", then "D:\Out\", then "D:\Out\Mall\". A share path such as
-                // "\\Server\Share\Out" starts at "\\Server\Share\", as its shorter prefixes are not folders.
+                // "\\Server\Share\Out" starts at "\\Server\Share\", as its shorter prefixes are not
+                // folders.
                 string[] networkfolders = strDestinationFolder.Split('\\');
 
                 foreach (string networkfolder in networkfolders)
