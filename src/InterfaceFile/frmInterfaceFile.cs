@@ -41,7 +41,7 @@ namespace InterfaceFile
             dtpEndDate.Visible = false;
             lblStartDate.Text = "Date :";
 
-            string strSQL;
+            string strConnection;
 
             strLocationCode = System.Configuration.ConfigurationSettings.AppSettings["Location"];
             strDestinationFolder = System.Configuration.ConfigurationSettings.AppSettings["DestinationFolder"];
@@ -56,10 +56,10 @@ namespace InterfaceFile
             strDataSource = System.Configuration.ConfigurationSettings.AppSettings["DataSource"];
             // The database user, password, path and server come from config; port, dialect and
             // charset are fixed in the string.
-            strSQL = @"User=" + System.Configuration.ConfigurationSettings.AppSettings["DatabaseUserName"] + @";Password=" + System.Configuration.ConfigurationSettings.AppSettings["DatabasePassword"] + @";Database=" + strDatabase + @";" + "DataSource=" + strDataSource + @";" + "Port=3050;Dialect=3;Charset=ISO8859_1;";
+            strConnection = @"User=" + System.Configuration.ConfigurationSettings.AppSettings["DatabaseUserName"] + @";Password=" + System.Configuration.ConfigurationSettings.AppSettings["DatabasePassword"] + @";Database=" + strDatabase + @";" + "DataSource=" + strDataSource + @";" + "Port=3050;Dialect=3;Charset=ISO8859_1;";
 
             // The connection is only created here; each generate run opens it and closes it again.
-            con = new FirebirdSql.Data.FirebirdClient.FbConnection(strSQL);
+            con = new FirebirdSql.Data.FirebirdClient.FbConnection(strConnection);
 
             #region Data for Ftp
 
@@ -113,7 +113,7 @@ namespace InterfaceFile
             DateTime dtpStartDateCheck = dtpStartDate.Value;
             DateTime dtpEndDateCheck;
             //main string for generation
-            String strDate;
+            String strSelect;
             
             String strStartDate;
             //limit date
@@ -143,7 +143,7 @@ namespace InterfaceFile
             String dyEndDateCheck;
 
             //combine sql string
-            String strEntireEndDate;
+            String strSelectSUM;
 
             //stream for import file
             System.IO.FileStream ioFile;
@@ -369,13 +369,13 @@ namespace InterfaceFile
                 {
                     // The range runs from the start day at 00:00:00 to the end day at 23:59:59,
                     // both inclusive; daily mode uses the same date at both ends.
-                    strDate = "select CI_NETSALES, CI_TRANSVOID" +
+                    strSelect = "select CI_NETSALES, CI_TRANSVOID" +
                     " from POS_CLOSEINFO where CI_CLOSEDATE >= '" +
                     strStartDate +
                     " 00:00:00' and CI_CLOSEDATE <= '" +
                     strEndDate +
                     " 23:59:59'";
-                    strEntireEndDate = "select sum(CI_NETSALES), sum(CI_TRANSVOID)" +
+                    strSelectSUM = "select sum(CI_NETSALES), sum(CI_TRANSVOID)" +
                     " from POS_CLOSEINFO where CI_CLOSEDATE >= '" +
                     strStartDate +
                     " 00:00:00' and CI_CLOSEDATE <= '" +
@@ -384,13 +384,13 @@ namespace InterfaceFile
                 }
                 else
                 {
-                    strDate = "select CI_NETSALES, CI_TRANSVOID" +
+                    strSelect = "select CI_NETSALES, CI_TRANSVOID" +
                     " from POS_CLOSEINFO where CI_CLOSEDATE >= '" +
                     strStartDate +
                     " 00:00:00' and CI_CLOSEDATE <= '" +
                     strStartDate +
                     " 23:59:59'";
-                    strEntireEndDate = "select sum(CI_NETSALES), sum(CI_TRANSVOID)" +
+                    strSelectSUM = "select sum(CI_NETSALES), sum(CI_TRANSVOID)" +
                     " from POS_CLOSEINFO where CI_CLOSEDATE >= '" +
                     strStartDate +
                     " 00:00:00' and CI_CLOSEDATE <= '" +
@@ -399,13 +399,13 @@ namespace InterfaceFile
                 }
 
                 //check SQL command
-                resSelect = new FirebirdSql.Data.FirebirdClient.FbCommand(strDate, con);
+                resSelect = new FirebirdSql.Data.FirebirdClient.FbCommand(strSelect, con);
                 // This query only proves that at least one close record exists; with none, no file
                 // is written or uploaded. The totals come from the SUM query.
                 iReader = resSelect.ExecuteReader();
                 if (iReader.Read())
                 {
-                    resSelectSUM = new FirebirdSql.Data.FirebirdClient.FbCommand(strEntireEndDate, con);
+                    resSelectSUM = new FirebirdSql.Data.FirebirdClient.FbCommand(strSelectSUM, con);
                     iReaderSUM = resSelectSUM.ExecuteReader();
                     if (iReaderSUM.Read())
                     {
