@@ -177,11 +177,9 @@ namespace InterfaceFile
             
 
             
-            DateTime dtpStartDateLimit = dtpLimitDate;
-
-            ddStartDateCheck = dtpStartDateLimit.Day.ToString("00");
-            dmStartDateCheck = dtpStartDateLimit.Month.ToString("00");
-            dyStartDateCheck = dtpStartDateLimit.Year.ToString("0000");
+            ddStartDateCheck = dtpLimitDate.Day.ToString("00");
+            dmStartDateCheck = dtpLimitDate.Month.ToString("00");
+            dyStartDateCheck = dtpLimitDate.Year.ToString("0000");
 
             strLimitDate = dyStartDateCheck +
                     "-" +
@@ -505,7 +503,7 @@ namespace InterfaceFile
                 // If the failure comes from the upload, the local CSV has already been written and
                 // stays in the folder.
                 Console.WriteLine("{0} Exception caught.", exp);
-                MessageBox.Show(exp.Message.ToString());
+                MessageBox.Show(exp.Message);
             }
             finally
             {
@@ -531,7 +529,7 @@ namespace InterfaceFile
             }
             catch (System.Exception exp)
             {
-                MessageBox.Show(exp.Message.ToString() + ". Server IP, Ftp User Name or Ftp Password was wrong");
+                MessageBox.Show(exp.Message + ". Server IP, Ftp User Name or Ftp Password was wrong");
             }
 
         }
